@@ -1,0 +1,5 @@
+using torneTec.CmnEcuConfigBaseServices;
+
+namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator
+{
+}
