@@ -236,7 +236,7 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator
 
                     // Add reference between transmited message of the connector and the created CanIf message. 
                     // CanIf message is reference by the simulation system message id.
-                    if (pdu.Direction == IfPduType.RxPdu)
+                    if (pdu.Direction == PduDirection.Receive)
                     {
                         canIfConnector.ReceivedMessages.Add(canIfMessage);
                     }

@@ -418,25 +418,6 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator
     }
 
     /// <summary>
-    /// This container contains configuration parameters for each hardware receive object (HRH).
-    /// </summary>
-    /// <remarks>Description in AUTOSAR: CanIfHrhCfg</remarks>
-    [DefinitionRef("/torneTec_Sim/CanIf/CanIfConfigSet/CanIfInitCfg/CanIfInitHohCfg/CanIfHrhCfg/")]
-    [RefinedDefinitionRef("/AUTOSAR/CanIf/CanIfConfigSet/CanIfInitCfg/CanIfInitHohCfg/CanIfHrhCfg/")]
-    public interface ICanIfHrhConfig : IModuleContainer
-    {
-        /// <summary>
-        /// The Description speaks of a controller reference, but the member holds the HRH type
-        /// enum.
-        /// </summary>
-        [Description("Reference to the CAN Controller to which the HRH belongs to. A CAN Controller can contain one or more HRHs.")]
-        EnumCanIfHrhType CanIfHrhType
-        {
-            get; set;
-        }
-    }
-
-    /// <summary>
     /// This container contains parameters related to each HTH.
     /// </summary>
     /// <remarks>Description in AUTOSAR: CanIfHthCfg</remarks>

@@ -7,6 +7,8 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator
     /// <summary>
     /// Configuration for one receive object, including its software filter ranges.
     /// </summary>
+    [DefinitionRef("/torneTec_Sim/CanIf/CanIfConfigSet/CanIfInitCfg/CanIfInitHohCfg/CanIfHrhCfg/")]
+    [RefinedDefinitionRef("/AUTOSAR/CanIf/CanIfConfigSet/CanIfInitCfg/CanIfInitHohCfg/CanIfHrhCfg/")]
     public interface ICanIfHrhConfig : IModuleContainer
     {
         #region attributes
