@@ -149,7 +149,7 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator
             // Only CanIfController instances carry the controller enable variable.
             foreach (var canIfController in this.moduleView.Controllers.OfType<CanIfController>())
             {
-                var internalControllerGroup = new VariableDescriptorGroup(messageGroup, canIfController.Identifier);
+                var internalControllerGroup = new VariableDescriptorGroup(controllerGroup, canIfController.Identifier);
                 var variableDescriptor = new CodeItemBasedVariableDescriptor(canIfController.FiVariableDeclaration)
                                              {
                                                  ReadableName = $"Connect_Can_{canIfController.Identifier}",

@@ -96,9 +96,7 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator.Internal.ModuleView
                     // "Hrh1"; a reference without '/' is kept whole.
                     var hrh = hrhReference.Remove(0, hrhReference.LastIndexOf('/') + 1);
 
-                    // Matching is by substring, so "Hrh1" also matches "Hrh10" and one reference
-                    // can add several controllers.
-                    foreach (var hrhConfig in allHrh.Where(h => h.GetName().Contains(hrh)))
+                    foreach (var hrhConfig in allHrh.Where(h => h.GetName() == hrh))
                     {
                         var controllerName = hrhConfig.CanIfCanControllerHrhIdRef.Remove(0, hrhConfig.CanIfCanControllerHrhIdRef.LastIndexOf('/') + 1);
 
@@ -130,7 +128,7 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator.Internal.ModuleView
                 {
                     var hth = hthReference.Remove(0, hthReference.LastIndexOf('/') + 1);
 
-                    foreach (var hthConfig in allHth.Where(h => h.GetName().Contains(hth)))
+                    foreach (var hthConfig in allHth.Where(h => h.GetName() == hth))
                     {
                         // Same last-segment trim as for Rx, applied to the controller reference of
                         // the HTH.
