@@ -65,12 +65,9 @@ namespace torneTec.Veos.Common.Libraries.CodeGenerationBase.MetaData
         public CodeGenerationProviderAttribute(Type moduleType, string name)
         {
             ModuleType = moduleType;
-            Name = name;
         }
 
         public Type ModuleType { get; }
-
-        public string Name { get; }
 
         public Type[] RequiredReferencedModuleConfigurationTypes { get; set; } = new Type[0];
     }
@@ -101,11 +98,8 @@ namespace torneTec.Veos.Common.Libraries.CodeGenerationBase.CodeGeneration
     {
         protected GeneratedCodeModule(string name, ICodeGenerator generator)
         {
-            Generator = generator;
             GeneratedCodeFile = new CCodeModule(name);
         }
-
-        public ICodeGenerator Generator { get; }
 
         public CCodeModule GeneratedCodeFile { get; }
 

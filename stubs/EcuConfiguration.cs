@@ -48,10 +48,7 @@ namespace torneTec.CmnEcuConfigBaseServices
     {
         public RefinedDefinitionRefAttribute(string definitionRef)
         {
-            DefinitionRef = definitionRef;
         }
-
-        public string DefinitionRef { get; }
     }
 
     /// <summary>

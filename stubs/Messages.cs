@@ -5,15 +5,12 @@ namespace torneTec.Veos.Common.Libraries.VeosTypes
 {
     public enum Severity
     {
-        Info,
         Warning,
         Error
     }
 
     public enum DialogFormat
     {
-        Info,
-        Warning,
         Error
     }
 }

@@ -7,7 +7,6 @@ namespace torneTec.Veos.Common.Libraries.BuilderTypes.VariableDescription
 
     public enum VariableWriteAccess
     {
-        ReadOnly,
         ReadWrite
     }
 
