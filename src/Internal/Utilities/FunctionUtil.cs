@@ -207,8 +207,7 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator.Internal.Utilities
 
         private static CCodeExpression SwitchIsOn(string variable, string define, CCodeVariableDeclarationStatement fiSwitch)
         {
-            var isOn = new CCodeBinaryOperatorExpression(new CCodeVariableReferenceExpression(fiSwitch.Name), CCodeBinaryOperatorType.IdentityEquality, new CCodePrimitiveExpression(TargetCodeIdentifier.Result_StdOn));
-            return new CCodeBinaryOperatorExpression(Equal(variable, new CCodeVariableReferenceExpression(define)), CCodeBinaryOperatorType.BooleanAnd, isOn);
+            return new CCodeBinaryOperatorExpression(Equal(variable, new CCodeVariableReferenceExpression(define)), CCodeBinaryOperatorType.BooleanAnd, Equal(fiSwitch.Name, new CCodePrimitiveExpression(TargetCodeIdentifier.Result_StdOn)));
         }
 
         /// <summary>
