@@ -120,7 +120,6 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator
                     // displays as 0.5, and with speed 1 raw values show unchanged.
                     var speedScaling = new LinearScaling($"ConnectionSpeed_{canIfPdu.Identifier}") { Factor = 1/ (double)speed };
                     
-                    VariableDescriptorGroup speedGroup = pduGroup;
                     // Delay and jitter use the same speed scaling.
                     variableDescriptor = new CodeItemBasedVariableDescriptor(canIfPdu.FiDelayVariableDeclaration)
                                              {
@@ -128,15 +127,14 @@ namespace torneTec.Veos.Common.Plugins.CanIfCodeGenerator
                                                  WriteAccess = VariableWriteAccess.ReadWrite,
                                                  Scaling = speedScaling
                                              };
-                    speedGroup.AddVariableDescriptor(variableDescriptor);
-                    speedGroup = pduGroup;
+                    pduGroup.AddVariableDescriptor(variableDescriptor);
                     variableDescriptor = new CodeItemBasedVariableDescriptor(canIfPdu.FiJitterVariableDeclaration)
                                              {
                                                  ReadableName = $"{canIfPdu.Identifier}_Can_Jitter",
                                                  WriteAccess = VariableWriteAccess.ReadWrite,
                                                  Scaling = speedScaling
                                              };
-                    speedGroup.AddVariableDescriptor(variableDescriptor);
+                    pduGroup.AddVariableDescriptor(variableDescriptor);
                 }
 
                 // The PDU group is attached only after its variables are added.
